@@ -1,0 +1,7 @@
+namespace Controller.DataSources
+{
+	public interface IDataSource<DataType>
+	{
+		DataType	Data { get; }
+	}
+}
