@@ -47,7 +47,7 @@ namespace Controller.DataSources
 		private void FetchData()
 		{
 			m_CustomerData					=	new DataSet();			
-			OleDbDataAdapter adapter		=	new OleDbDataAdapter("select * from Customer", "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=F:\\projects\\MVC\\mvc_sample.mdb");
+			OleDbDataAdapter adapter		=	new OleDbDataAdapter("select * from Customer", System.Configuration.ConfigurationSettings.AppSettings["SampleConnectionString"]);
 			adapter.Fill(m_CustomerData);						
 		}					
 	}

@@ -49,7 +49,7 @@ namespace Controller.DataSources
 		private void FetchData()
 		{
 			m_UserData						=	new DataSet();			
-			OleDbDataAdapter adapter		=	new OleDbDataAdapter("select * from users", "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=F:\\projects\\MVC\\mvc_sample.mdb");
+			OleDbDataAdapter adapter		=	new OleDbDataAdapter("select * from users", System.Configuration.ConfigurationSettings.AppSettings["SampleConnectionString"]);
 			adapter.Fill(m_UserData);						
 		}
 	}

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using FilterChain;
+using FilterChainTest;
+using Xunit;
+
+namespace Tests
+{
+	public class FilterChainTests
+	{
+		public class UntypedFilter : TypedFilter {}
+
+		private static IFilterChain ReadChain( string chainMode )
+		{
+			string file	=	Path.GetTempFileName();
+			File.WriteAllText( file, String.Format( "<test-chain id=\"chain\" chain-mode=\"{0}\"><filters><test-filter id=\"first\" /><test-filter id=\"second\" /></filters></test-chain>", chainMode ) );
+			try
+			{
+				return FilterChain.FilterChain.FromFile( file, typeof(TestChain) );
+			}
+			finally
+			{
+				File.Delete( file );
+			}
+		}
+
+		[Fact]
+		public void SequentialChainFeedsEachOutputToTheNextTypedFilter()
+		{
+			IFilterChain chain	=	ReadChain( "sequential" );
+
+			Assert.IsType<TestChain>( chain );
+			Assert.Equal( new[] { "first", "second" }, Array.ConvertAll( chain.Filters, f => f.Name ) );
+			Assert.Equal( "in\n Filter with name: first called.\n Filter with name: second called.", chain.Proccess( "in" ) );
+		}
+
+		[Fact]
+		public void ParallelChainReturnsItsInput()
+		{
+			IFilterChain chain	=	ReadChain( "parallel" );
+
+			Assert.Equal( FilterChainMode.Parallel, chain.ChainMode );
+			Assert.Equal( "in", chain.Proccess( "in" ) );
+		}
+
+		[Fact]
+		public void ReadingAndRunningErrors()
+		{
+			Assert.Throws<ArgumentException>( () => FilterChain.FilterChain.FromFile( "no-such-chain.xml", typeof(TestChain) ) );
+
+			InvalidOperationException badMode	=	Assert.Throws<InvalidOperationException>( () => ReadChain( "diagonal" ) );
+			Assert.IsType<ArgumentException>( badMode.InnerException );
+
+			Assert.Throws<ArgumentNullException>( () => new UntypedFilter().Proccess( "in" ) );
+		}
+	}
+}

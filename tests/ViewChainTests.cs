@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Web;
+using Controller.DataSources;
+using Controller.View;
+using Controller.ViewChain;
+using Xunit;
+
+namespace Tests
+{
+	public class ViewChainTests
+	{
+		private class GridView : ISimpleView
+		{
+			public Object Data { get; set; }
+
+			public bool IsReusable { get { return false; } }
+
+			public void ProcessRequest( HttpContext context ) {}
+		}
+
+		[Fact]
+		public void ViewInitFilterGivesTheViewANewInstanceOfItsDatasourceType()
+		{
+			string file	=	Path.GetTempFileName();
+			File.WriteAllText( file, "<simple-view-chain id=\"init\" chain-mode=\"sequential\"><filters><view-init-filter id=\"init\">"
+				+ "<datasource-type class=\"Controller.DataSources.UserEditBean\" assembly=\"Controller\"><parameters><param id=\"UserID\" value=\"2\" /></parameters></datasource-type>"
+				+ "</view-init-filter></filters></simple-view-chain>" );
+			SimpleViewChain chain	=	(SimpleViewChain)FilterChain.FilterChain.FromFile( file, typeof(SimpleViewChain) );
+			File.Delete( file );
+
+			SimpleViewData data		=	new SimpleViewData();
+			data.View				=	new GridView();
+			data.View.Data			=	new UserEditBean();
+			object previous			=	data.View.Data;
+
+			Assert.Same( data, chain.Proccess( data ) );
+			Assert.NotSame( previous, data.View.Data );
+			Assert.Equal( 2, Assert.IsType<UserEditBean>( data.View.Data ).UserID );
+		}
+
+		[Fact]
+		public void DataBeansRefuseAnIdBelowZero()
+		{
+			Assert.Throws<ArgumentException>( () => new CustomerEditBean().CustomerID = -1 );
+			Assert.Throws<ArgumentException>( () => new UserEditBean().UserID = -1 );
+		}
+	}
+}
