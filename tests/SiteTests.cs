@@ -26,7 +26,7 @@ namespace Tests
 
 			for( int tries = 0; tries < 120; tries++ )
 			{
-				if( HttpStatusCode.OK == Get( "/Default.aspx", out string page ) ) return;
+				if( HttpStatusCode.OK == Get( "/Default.aspx", out _ ) ) return;
 				Thread.Sleep( 1000 );
 			}
 			throw new TimeoutException( "The site did not start" );

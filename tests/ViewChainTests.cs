@@ -10,7 +10,7 @@ namespace Tests
 {
 	public class ViewChainTests
 	{
-		private class GridView : ISimpleView
+		private class TestView : ISimpleView
 		{
 			public Object Data { get; set; }
 
@@ -30,7 +30,7 @@ namespace Tests
 			File.Delete( file );
 
 			SimpleViewData data		=	new SimpleViewData();
-			data.View				=	new GridView();
+			data.View				=	new TestView();
 			data.View.Data			=	new UserEditBean();
 			object previous			=	data.View.Data;
 
