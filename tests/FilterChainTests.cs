@@ -10,18 +10,26 @@ namespace Tests
 	{
 		public class UntypedFilter : TypedFilter {}
 
-		private static IFilterChain ReadChain( string chainMode )
+		/// <summary>
+		/// Reads a chain of the given type with FilterChain.FromFile from a file that holds the given XML.
+		/// </summary>
+		public static IFilterChain ReadChain( string xml, Type chainType )
 		{
 			string file	=	Path.GetTempFileName();
-			File.WriteAllText( file, String.Format( "<test-chain id=\"chain\" chain-mode=\"{0}\"><filters><test-filter id=\"first\" /><test-filter id=\"second\" /></filters></test-chain>", chainMode ) );
+			File.WriteAllText( file, xml );
 			try
 			{
-				return FilterChain.FilterChain.FromFile( file, typeof(TestChain) );
+				return FilterChain.FilterChain.FromFile( file, chainType );
 			}
 			finally
 			{
 				File.Delete( file );
 			}
+		}
+
+		private static IFilterChain ReadChain( string chainMode )
+		{
+			return ReadChain( String.Format( "<test-chain id=\"chain\" chain-mode=\"{0}\"><filters><test-filter id=\"first\" /><test-filter id=\"second\" /></filters></test-chain>", chainMode ), typeof(TestChain) );
 		}
 
 		[Fact]

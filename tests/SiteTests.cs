@@ -102,8 +102,7 @@ namespace Tests
 		[Fact]
 		public void ViewChainRefusesAViewOutsideItsViewSet()
 		{
-			string page;
-			Assert.Equal( HttpStatusCode.InternalServerError, Site.Get( "/nothing.view", out page ) );
+			Assert.Equal( HttpStatusCode.InternalServerError, Site.Get( "/nothing.view", out _ ) );
 		}
 
 		[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Web;
 using Controller.DataSources;
 using Controller.View;
@@ -22,12 +21,9 @@ namespace Tests
 		[Fact]
 		public void ViewInitFilterGivesTheViewANewInstanceOfItsDatasourceType()
 		{
-			string file	=	Path.GetTempFileName();
-			File.WriteAllText( file, "<simple-view-chain id=\"init\" chain-mode=\"sequential\"><filters><view-init-filter id=\"init\">"
+			SimpleViewChain chain	=	(SimpleViewChain)FilterChainTests.ReadChain( "<simple-view-chain id=\"init\" chain-mode=\"sequential\"><filters><view-init-filter id=\"init\">"
 				+ "<datasource-type class=\"Controller.DataSources.UserEditBean\" assembly=\"Controller\"><parameters><param id=\"UserID\" value=\"2\" /></parameters></datasource-type>"
-				+ "</view-init-filter></filters></simple-view-chain>" );
-			SimpleViewChain chain	=	(SimpleViewChain)FilterChain.FilterChain.FromFile( file, typeof(SimpleViewChain) );
-			File.Delete( file );
+				+ "</view-init-filter></filters></simple-view-chain>", typeof(SimpleViewChain) );
 
 			SimpleViewData data		=	new SimpleViewData();
 			data.View				=	new TestView();
