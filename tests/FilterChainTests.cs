@@ -40,6 +40,10 @@ namespace Tests
 			Assert.IsType<TestChain>( chain );
 			Assert.Equal( new[] { "first", "second" }, Array.ConvertAll( chain.Filters, f => f.Name ) );
 			Assert.Equal( "in\n Filter with name: first called.\n Filter with name: second called.", chain.Proccess( "in" ) );
+
+			int assemblies		=	AppDomain.CurrentDomain.GetAssemblies().Length;
+			ReadChain( "sequential" );
+			Assert.Equal( assemblies, AppDomain.CurrentDomain.GetAssemblies().Length );
 		}
 
 		[Fact]

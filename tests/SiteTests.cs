@@ -100,15 +100,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ViewChainRefusesAViewOutsideItsViewSet()
+		public void ViewChainRefusesAViewOutsideItsViewSetAndAnIdBelowZero()
 		{
 			Assert.Equal( HttpStatusCode.InternalServerError, Site.Get( "/nothing.view", out _ ) );
+			Assert.Equal( HttpStatusCode.InternalServerError, Site.Get( "/customer.view?CustomerID=-1", out _ ) );
 		}
 
 		[Fact]
 		public void ControllerServesThePageTheUrlNames()
 		{
 			Assert.Contains( "<a href=\"customer.view\">Customers</a>", Get( "/Default.aspx" ) );
+			Assert.Contains( "<a href=\"customer.view\">Customers</a>", Get( "/Default.aspx?page=1" ) );
 		}
 
 		[Fact]

@@ -42,11 +42,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void InvokeMethodCallsAStaticMethod()
+		public void InvokeMethodCallsStaticAndInstanceMethods()
 		{
 			object type	=	TypeUtils.InvokeMethod( "brireLix.Common.Utils.TypeUtils", "Common", "GetType", new object[] { "Controller.DataSources.UserEditBean", "Controller" } );
+			object output	=	TypeUtils.InvokeMethod( "FilterChain.FilterChain", "FilterChain", new object[] { "chain", FilterChainMode.Parallel }, "Proccess", new object[] { "in" } );
 
 			Assert.Equal( typeof(UserEditBean), type );
+			Assert.Equal( "in", output );
 		}
 
 		[Fact]

@@ -14,7 +14,7 @@ namespace Controller
 
 		public virtual System.Web.IHttpHandler GetHandler( System.Web.HttpContext context, string requestType, string url, string pathTranslated )
 		{						
-			string viewUrl=context.Request.RawUrl;
+			string viewUrl=context.Request.FilePath;
 			return PageParser.GetCompiledPageInstance( viewUrl, context.Server.MapPath( viewUrl ), context );
 		}
 	

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -41,6 +42,11 @@ namespace FilterChain
 		}
 
 		/// <summary>
+		/// Serializers already built for a chain type: one built with attribute overrides is a new assembly that is never unloaded.
+		/// </summary>
+		private static Hashtable m_Serializers = Hashtable.Synchronized(new Hashtable());
+
+		/// <summary>
 		/// Reads an XML filterChain description from a file and converts it into a FilterChain object.
 		/// </summary>
 		public static IFilterChain FromFile(String filePath, Type chainType)
@@ -50,7 +56,9 @@ namespace FilterChain
 				FileStream inStream = File.OpenRead(filePath);
 				try
 				{
-					return (IFilterChain)new XmlSerializer(chainType, CreateAttributes(chainType)).Deserialize(inStream);
+					XmlSerializer serializer = (XmlSerializer)m_Serializers[chainType];
+					if (null == serializer) m_Serializers[chainType] = serializer = new XmlSerializer(chainType, CreateAttributes(chainType));
+					return (IFilterChain)serializer.Deserialize(inStream);
 				}
 				finally
 				{

@@ -72,14 +72,15 @@ namespace brireLix.Common.Utils
                                
                 if (null != parseMethod)
                 {
+                    object propertyObjValue = null;
                     try {
-                        object propertyObjValue = parseMethod.Invoke(null, new object[] { propertyValue });
-                        // attach
-                        pi.SetValue(_instance, propertyObjValue, null);
+                        propertyObjValue = parseMethod.Invoke(null, new object[] { propertyValue });
                     // 1a) a malformed value is ignored and the property is left unchanged
                     } catch {
                         return;
                     }
+                    // attach
+                    pi.SetValue(_instance, propertyObjValue, null);
                 }                
             } catch(Exception e) {
                 throw;
@@ -240,7 +241,7 @@ namespace brireLix.Common.Utils
 				{
 				}
 
-				object retval = classType.InvokeMember(methodName, BindingFlags.Public | BindingFlags.Static | BindingFlags.InvokeMethod, null, instantiatedObj, methodParams);
+				object retval = classType.InvokeMember(methodName, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.InvokeMethod, null, instantiatedObj, methodParams);
 				return retval ;
 			} 
 			catch(Exception e) 
