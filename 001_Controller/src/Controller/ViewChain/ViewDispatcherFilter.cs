@@ -24,7 +24,7 @@ namespace Controller.ViewChain
 		[XmlElement("view-set")]
 		public ViewSet Views
 		{
-			set { m_ViewSet = (ViewSet)value; }
+			set { m_ViewSet = value; }
 			get { return m_ViewSet; }
 		}
 

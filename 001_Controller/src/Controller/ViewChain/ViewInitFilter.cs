@@ -28,7 +28,7 @@ namespace Controller.ViewChain
 		[XmlElement("datasource-type")]
 		public ClassDescriptor ViewDataSourceType
 		{
-			set { m_DataSourceType = (ClassDescriptor)value; }
+			set { m_DataSourceType = value; }
 			get { return m_DataSourceType; }
 		}		
 	}

@@ -33,7 +33,7 @@ namespace Controller.View.Descriptors
 			get 
 			{
 				if ( null == m_Id )	throw new ArgumentNullException( "Id", "Has not yet been initialized" );
-				return (string)m_Id;
+				return m_Id;
 			}
 		}
 
@@ -48,7 +48,7 @@ namespace Controller.View.Descriptors
 			get 
 			{
 				if ( null == m_ViewPath )	throw new ArgumentNullException( "ViewPath", "Has not yet been initialized" );
-				return (string)m_ViewPath;
+				return m_ViewPath;
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace Controller.View.Descriptors
 			ISimpleView		viewInst			=	(ISimpleView)PageParser.GetCompiledPageInstance( ViewPath, context.Server.MapPath( ViewPath ), context );					
 			viewInst.Data						=	ViewDataSourceType.CreateInstance();		
 			
-			return (ISimpleView)viewInst;
+			return viewInst;
 		}
 
 	}

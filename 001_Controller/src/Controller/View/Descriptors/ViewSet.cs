@@ -38,7 +38,7 @@ namespace Controller.View.Descriptors
 
 		public View GetView( string viewName )
 		{
-			return (View)m_ViewDefinitions[viewName];
+			return m_ViewDefinitions[viewName];
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace FilterChainTest
 		{
 			try
 			{
-				var chain = FilterChain.FilterChain.FromFile(System.IO.Path.Combine(Environment.CurrentDirectory, "../../resources/test-chain.xml"), typeof(TestChain)) as IFilterChain;
+				var chain = FilterChain.FilterChain.FromFile(System.IO.Path.Combine(Environment.CurrentDirectory, "../../resources/test-chain.xml"), typeof(TestChain));
 				var results = chain.Proccess("test");
 				
 				Console.WriteLine("Processed and returned: {0}", results);
