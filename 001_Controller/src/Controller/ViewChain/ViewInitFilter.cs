@@ -20,8 +20,7 @@ namespace Controller.ViewChain
 
 		public SimpleViewData Process(SimpleViewData data)
 		{		
-			object viewData = ViewDataSourceType.CreateInstance();
-			data.View.Data	=	viewData	;
+			data.View.Data	=	ViewDataSourceType.CreateInstance();
 			return data;
 		}	
 	

@@ -15,10 +15,7 @@ namespace brireLix.Common.Descriptors
 			{
 				if (!param.IsAutoSet) continue;
 
-				string propertyName  = param.Id;
-				string propertyValue = param.Value;
-
-				TypeUtils.SetPropertyValue(propertyName, propertyValue, _instance);
+				TypeUtils.SetPropertyValue(param.Id, param.Value, _instance);
 			}   
 		}
 

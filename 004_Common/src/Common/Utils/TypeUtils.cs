@@ -225,10 +225,8 @@ namespace brireLix.Common.Utils
 		{
 			try 
 			{
-				Type  classType     = null;
+				Type   classType       = GetType(className, assemblyName);
 				object instantiatedObj = null;
-
-				classType  = GetType(className, assemblyName);
 
 				try 
 				{
@@ -241,8 +239,7 @@ namespace brireLix.Common.Utils
 				{
 				}
 
-				object retval = classType.InvokeMember(methodName, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.InvokeMethod, null, instantiatedObj, methodParams);
-				return retval ;
+				return classType.InvokeMember(methodName, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.InvokeMethod, null, instantiatedObj, methodParams);
 			} 
 			catch(Exception e) 
 			{

@@ -56,7 +56,7 @@ namespace FilterChainTest
 		{
 			Console.WriteLine(string.Format("Filter with name: {0} called. input: {1}", Name, input));
 
-			return input += string.Format("\n Filter with name: {0} called.", Name);
+			return input + string.Format("\n Filter with name: {0} called.", Name);
 		}
 	}
 
