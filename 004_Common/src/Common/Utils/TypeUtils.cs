@@ -67,7 +67,7 @@ namespace brireLix.Common.Utils
                     return;
                 }
 
-                // 1) determine the type and locate the Parse method
+                // determine the type and locate the Parse method
                 MethodInfo parseMethod = propType.GetMethod("Parse", new Type[] { typeof(string) });
                                
                 if (null != parseMethod)
@@ -75,7 +75,7 @@ namespace brireLix.Common.Utils
                     object propertyObjValue = null;
                     try {
                         propertyObjValue = parseMethod.Invoke(null, new object[] { propertyValue });
-                    // 1a) a malformed value is ignored and the property is left unchanged
+                    // a malformed value is ignored and the property is left unchanged
                     } catch {
                         return;
                     }
