@@ -247,7 +247,7 @@ namespace FilterChain
 
 		public TypedFilter() {}
 
-		private TypedMethodAttribute TypedMethodInfo
+		private TypedMethodAttribute TypedMethodAttr
 		{
 			get
 			{
@@ -270,7 +270,7 @@ namespace FilterChain
 				if (null == this.m_typedMethod)
 				{
 					Type thisType = this.GetType();
-					this.m_typedMethod = thisType.GetMethod(TypedMethodInfo.TypedMethodName);
+					this.m_typedMethod = thisType.GetMethod(TypedMethodAttr.TypedMethodName);
 				}
 				return this.m_typedMethod;
 			}
