@@ -30,9 +30,7 @@ namespace Controller.ViewChain
 
 		public SimpleViewData Process(SimpleViewData data)
 		{			
-			string name	=	data.Context.Request.FilePath;
-			global::Controller.View.Descriptors.View v		=	Views.GetView(name);			
-			data.View	=	v.GetInstance(data.Context);
+			data.View	=	Views.GetView(data.Context.Request.FilePath).GetInstance(data.Context);
 			
 			return data;
 		}
